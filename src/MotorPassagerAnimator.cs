@@ -150,6 +150,8 @@ public class MotorPassagerAnimator : MonoBehaviour
 		isGettingOff = false;
 		isGetOn = false;
 		isGetOff = false;
+		// A skip of an earlier walk on does not carry over to this one.
+		skipGettingOn = false;
 		pathPercent = 0f;
 		pathLength = 0f;
 		moveDelayTimeLeft = delayTime;
@@ -191,8 +193,8 @@ public class MotorPassagerAnimator : MonoBehaviour
 		{
 			NotificationCenter.DefaultCenter.PostNotification(this, "MotorBikeEndGetOn");
 			skipGettingOn = true;
-			// skipGettingOn stays set after this. While it is set, Update never finishes a get-on
-			// walk by itself.
+			// skipGettingOn stays set until the next BeginGetOn. While it is set, Update leaves
+			// the end of this walk to the delayed call below.
 			DOVirtual.DelayedCall(0.45f, delegate
 			{
 				EndWalkOn();
@@ -214,6 +216,7 @@ public class MotorPassagerAnimator : MonoBehaviour
 		isGettingOff = true;
 		isGetOn = false;
 		isGetOff = false;
+		skipGettingOff = false;
 		pathPercent = 0f;
 		pathLength = 0f;
 		moveDelayTimeLeft = delayTime;

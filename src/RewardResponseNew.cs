@@ -40,7 +40,7 @@ public class RewardResponseNew : MonoBehaviour {
 	private void moneyImgAni(){
 		moneyImgObj.SetActive (true);
 		moneyBonus.text = "+" + realReward;
-		if (moneyTweens != null) {
+		if (moneyTweens != null && moneyTweens.Length > 0) {
 			for (int i = 0; i < moneyTweens.Length; i++) {
 				var n = moneyTweens [i].tweenName;
 				UITween.ShowTween (n);
