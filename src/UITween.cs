@@ -1,3 +1,4 @@
+using System;
 using DG.Tweening;
 using UnityEngine;
 
@@ -13,52 +14,47 @@ public class UITween : MonoBehaviour
 
     public static void ShowTween(string name)
     {
-        foreach (UITween tween in FindObjectsOfType<UITween>(true))
+        Each(name, tween =>
         {
-            if (tween.tweenName == name)
-            {
-                tween.transform.DOKill();
-                tween.gameObject.SetActive(true);
-                tween.transform.DOScale(Vector3.one, tween.duration);
-            }
-        }
+            tween.gameObject.SetActive(true);
+            tween.transform.DOScale(Vector3.one, tween.duration);
+        });
     }
 
     public static void HideTween(string name)
     {
-        foreach (UITween tween in FindObjectsOfType<UITween>(true))
-        {
-            if (tween.tweenName == name)
-            {
-                UITween hidden = tween;
-                tween.transform.DOKill();
-                tween.transform.DOScale(Vector3.zero, tween.duration).OnComplete(() => hidden.gameObject.SetActive(false));
-            }
-        }
+        Each(name, tween => tween.transform.DOScale(Vector3.zero, tween.duration).OnComplete(() => tween.gameObject.SetActive(false)));
     }
 
     public static void SetTweenTarget(string name)
     {
-        foreach (UITween tween in FindObjectsOfType<UITween>(true))
+        Each(name, tween =>
         {
-            if (tween.tweenName == name)
-            {
-                tween.transform.DOKill();
-                tween.transform.localScale = Vector3.one;
-                tween.gameObject.SetActive(true);
-            }
-        }
+            tween.transform.localScale = Vector3.one;
+            tween.gameObject.SetActive(true);
+        });
     }
 
     public static void SetTweenHide(string name)
+    {
+        Each(name, tween =>
+        {
+            tween.transform.localScale = Vector3.zero;
+            tween.gameObject.SetActive(false);
+        });
+    }
+
+    /// <summary>
+    /// Stops what the parts of that name were doing, then does the action on each.
+    /// </summary>
+    private static void Each(string name, Action<UITween> action)
     {
         foreach (UITween tween in FindObjectsOfType<UITween>(true))
         {
             if (tween.tweenName == name)
             {
                 tween.transform.DOKill();
-                tween.transform.localScale = Vector3.zero;
-                tween.gameObject.SetActive(false);
+                action(tween);
             }
         }
     }
