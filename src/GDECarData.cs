@@ -16,8 +16,8 @@ namespace GameDataEditor
         public float speedAdd;
         public float handl;
         public float handlAdd;
-        public List<GDEItemData> paint_list = new List<GDEItemData>();
-        public List<GDEItemData> wheel_list = new List<GDEItemData>();
+        public List<GDEItemData> paint_list;
+        public List<GDEItemData> wheel_list;
         public GDEItemData nowpaint;
         public GDEItemData nowwheel;
         public GDEItemData temppaint;

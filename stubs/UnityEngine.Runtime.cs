@@ -23,7 +23,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, C, Space, Escape }
+    public enum KeyCode { None, C }
 
     public static class Input
     {
@@ -152,8 +152,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point;
-        public float distance;
-        public Collider collider;
     }
 
     public class Collider : Component { }
@@ -195,7 +193,7 @@ namespace UnityEngine
                 if (enter <= exit && enter < best)
                 {
                     best = enter;
-                    hitInfo = new RaycastHit { point = start + d * enter, distance = d.magnitude * enter, collider = box };
+                    hitInfo = new RaycastHit { point = start + d * enter };
                 }
             }
             return best <= 1;
