@@ -55,6 +55,10 @@ public static class ExtensionMethod {
 	///123 -> 02:03
 	public static string GetTimeTypeString (float secondValue,int numLength = 2,string splitStr = ":",int darkLeng = 0,bool longType = false){
 		string resultString = string.Empty;
+		if (darkLeng > 0) {
+			// Rounds first, so a fraction that rounds up to one carries into the seconds.
+			secondValue = (float)System.Math.Round (secondValue, darkLeng);
+		}
 		// Whole hours fold into minutes unless longType is set, so 3723 seconds gives 62:03.
 		int iValue = Mathf.FloorToInt (secondValue);
 		int hour = iValue / 3600;

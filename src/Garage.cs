@@ -572,6 +572,7 @@ public class Garage : ZallalinComponent
         wheelButton.SetChoosed(false);
         upgredeButton.SetChoosed(false);
         buyCarButton.SetChoosed(true);
+        lockWatch.SetActive(false);
 
         FreashPage();
 

@@ -38,7 +38,9 @@ public class RewardResponseNew : MonoBehaviour {
 	private int realReward;
 
 	private void moneyImgAni(){
-		moneyImgObj.SetActive (true);
+		if (moneyImgObj) {
+			moneyImgObj.SetActive (true);
+		}
 		moneyBonus.text = "+" + realReward;
 		if (moneyTweens != null && moneyTweens.Length > 0) {
 			for (int i = 0; i < moneyTweens.Length; i++) {
@@ -54,7 +56,9 @@ public class RewardResponseNew : MonoBehaviour {
 
 		// Hides the icon after one second, matching the count-up and the delayed sound.
 		DOVirtual.DelayedCall (1f, delegate {
-			this.moneyImgObj.SetActive(false);
+			if (this.moneyImgObj) {
+				this.moneyImgObj.SetActive(false);
+			}
 		});
 	}
 
@@ -131,17 +135,20 @@ public class RewardResponseNew : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Counts the text up from its current number to begin plus increaceNum, reaching the exact end
-	/// value on the last frame because the ratio is clamped to 1.
+	/// Adds increaceNum to the text's number a step each frame, reaching the full amount on the last
+	/// frame because the ratio is clamped to 1. Each step adds to the number shown then, so counts
+	/// that overlap on one text both arrive.
 	/// </summary>
 	IEnumerator doAnim(Text _targetText,int increaceNum,float duration,System.Action callBack){
 		if (_targetText) {
 			float timer = 0.0f;
-			int begin = int.Parse (_targetText.text);
+			int added = 0;
 			while (timer <= duration) {
 				timer += Time.unscaledDeltaTime;
 				float increaceLerp = Mathf.Clamp (timer / duration, 0.0f, 1.0f);
-				_targetText.text = (begin + (int)(increaceNum*increaceLerp)).ToString();
+				int step = (int)(increaceNum*increaceLerp) - added;
+				added += step;
+				_targetText.text = (int.Parse (_targetText.text) + step).ToString();
 
 				yield return null;
 			}

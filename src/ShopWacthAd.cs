@@ -3,8 +3,8 @@ using UnityEngine.UI;
 
 
 /// <summary>
-/// Shop coin video: after three rewards it waits 10 minutes. Time is stored as seconds since the
-/// start of the year, DayOfYear*86400 plus the time of day.
+/// Shop coin video: after three rewards it waits 10 minutes. Time is stored as seconds since
+/// 1 January of year 1, so a wait that runs into a new year still ends on time.
 /// </summary>
 public class ShopWacthAd : ZallalinComponent {
    
@@ -68,7 +68,7 @@ public class ShopWacthAd : ZallalinComponent {
         {//等待状态，倒计时
             // Seconds left until the stored deadline; the display rounds up to minutes, so 61s
             // shows 2.
-            float count = (float)(lastTime - (System.DateTime.Now.DayOfYear * 24 * 60 * 60 + System.DateTime.Now.TimeOfDay.TotalSeconds));
+            float count = (float)(lastTime - (System.DateTime.Now.Ticks / (double)System.TimeSpan.TicksPerSecond));
             int count2 = (int)Mathf.Ceil(count / 60f);
             text.text = "" + count2;
             if (count <= 0)
@@ -111,7 +111,7 @@ public class ShopWacthAd : ZallalinComponent {
         ChangeCoin(coinCount);
         // The deadline is 600 seconds ahead. It is written after every view but used only once the
         // third view sets CanWatch to 0.
-        PlayerPrefs.SetString("LastReTime", (System.DateTime.Now.DayOfYear * 24 * 60 * 60 + System.DateTime.Now.TimeOfDay.TotalSeconds + 600).ToString());
+        PlayerPrefs.SetString("LastReTime", (System.DateTime.Now.Ticks / (double)System.TimeSpan.TicksPerSecond + 600).ToString());
         PlayerPrefs.SetInt("CanWatchTimes", PlayerPrefs.GetInt("CanWatchTimes", 0) + 1);
         if (PlayerPrefs.GetInt("CanWatchTimes", 0) >= 3)
         {

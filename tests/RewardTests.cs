@@ -70,6 +70,20 @@ public class RewardTests : Scene
         Assert.Equal(coinTween ? Vector3.zero : new Vector3(50, 80, 0), reward.moneyImgObj.transform.position);
     }
 
+    [Fact]
+    public void OverlappingAnimatedRewardsBothArriveWithoutACoinIcon()
+    {
+        RewardResponseNew reward = Reward(true, false);
+        reward.moneyImgObj = null;
+        reward.onReward(100);
+        Host.RunFor(0.5f);
+        reward.onReward(100);
+        Host.RunFor(1.1f);
+        Assert.Equal(5200, Money);
+        Assert.Equal("300", reward.targetText.text);
+        Assert.Contains("MasterAudio plays Buy", logs);
+    }
+
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
