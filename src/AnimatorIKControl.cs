@@ -74,19 +74,19 @@ public class AnimatorIKControl : MonoBehaviour {
 	/// <summary>
 	/// Sets every entry's weight, including those with ikActive false.
 	/// </summary>
-	public void SetIkControlWeight(float targetHeigh){
+	public void SetIkControlWeight(float targetWeight){
 		for (int i=0;i< iKConfigures.Count;i++){
-			iKConfigures [i].weight = targetHeigh;
+			iKConfigures [i].weight = targetWeight;
 		}
 	}
 
 	/// <summary>
 	/// Several entries may share one goal, and all of them are updated.
 	/// </summary>
-	public void SetTargetIkControlWeight(AvatarIKGoal targetIk,float targetHeigh){
+	public void SetTargetIkControlWeight(AvatarIKGoal targetIk,float targetWeight){
 		for (int i=0;i< iKConfigures.Count;i++){
 			if (iKConfigures [i].targetIk == targetIk) {
-				iKConfigures [i].weight = targetHeigh;
+				iKConfigures [i].weight = targetWeight;
 			}
 		}
 	}

@@ -154,7 +154,7 @@ public class Garage : ZallalinComponent
         wheelControl.FreshView(true);
     }
 
-    private GameDataEditor.GDEItemData data_;
+    private GameDataEditor.GDEItemData paintData;
 
     /// <summary>
     /// Cells 3 and 2 of the visible views are checked for the item that snapped into place. This
@@ -162,18 +162,18 @@ public class Garage : ZallalinComponent
     /// </summary>
     public void PaintDragEnd(int i)
     {
-        GameDataEditor.GDEItemData data_tmp = cars[nowCar].paint_list[i];
+        GameDataEditor.GDEItemData snappedData = cars[nowCar].paint_list[i];
         CarItemsView view = paintScroller.activeCellViews[3] as CarItemsView;
         CarItemsView view2 = paintScroller.activeCellViews[2] as CarItemsView;
-        data_ = view._data;
-        if (view._data.resouce == data_tmp.resouce)
+        paintData = view._data;
+        if (view._data.resouce == snappedData.resouce)
         {
             view.type = CarItemsView.ItemType.paint;
             view.OnClick();
         }
         else
         {
-            if (view2._data.resouce == data_tmp.resouce)
+            if (view2._data.resouce == snappedData.resouce)
             {
                 view2.type = CarItemsView.ItemType.paint;
                 view2.OnClick();
@@ -182,19 +182,19 @@ public class Garage : ZallalinComponent
         FreashPage();
     }
 
-    private GameDataEditor.GDEItemData data2;
+    private GameDataEditor.GDEItemData wheelData;
 
     /// <summary>
     /// Same snap logic as PaintDragEnd, applied to the wheel list.
     /// </summary>
     public void WheelDragEnd(int i)
     {
-        GameDataEditor.GDEItemData data_tmp = cars[nowCar].wheel_list[i];
+        GameDataEditor.GDEItemData snappedData = cars[nowCar].wheel_list[i];
         CarItemsView view = wheelScroller.activeCellViews[3] as CarItemsView;
         CarItemsView view1 = wheelScroller.activeCellViews[2] as CarItemsView;
 
-        data2 = view._data;
-        if (view._data.resouce == data_tmp.resouce)
+        wheelData = view._data;
+        if (view._data.resouce == snappedData.resouce)
         {
             view.type = CarItemsView.ItemType.wheel;
             view.OnClick();
@@ -202,7 +202,7 @@ public class Garage : ZallalinComponent
         else
         {
 
-            if (view1._data.resouce == data_tmp.resouce)
+            if (view1._data.resouce == snappedData.resouce)
             {
                 view1.type = CarItemsView.ItemType.wheel;
                 view1.OnClick();

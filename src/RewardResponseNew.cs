@@ -104,13 +104,13 @@ public class RewardResponseNew : MonoBehaviour {
 			int totalBouns = 0;
 			if (desireTextList.Count > 0) {
 				foreach (Text tempText in desireTextList) {
-					int adeceNum =int.Parse (tempText.text);
-					totalBouns += adeceNum * multiPle;
+					int listedNum =int.Parse (tempText.text);
+					totalBouns += listedNum * multiPle;
 					if (isNeedAnimate) {
-						StartCoroutine (doAnim (tempText, adeceNum*multiPle, 1.0f, null));
+						StartCoroutine (doAnim (tempText, listedNum*multiPle, 1.0f, null));
 					} else {
 						// Shows the value after the bonus, so 10 with multiPle 2 becomes 30.
-						tempText.text = (adeceNum*(1+multiPle)).ToString ();
+						tempText.text = (listedNum*(1+multiPle)).ToString ();
 					}
 				}
 			}

@@ -69,8 +69,8 @@ public class ShopWacthAd : ZallalinComponent {
             // Seconds left until the stored deadline; the display rounds up to minutes, so 61s
             // shows 2.
             float count = (float)(lastTime - (System.DateTime.Now.Ticks / (double)System.TimeSpan.TicksPerSecond));
-            int count2 = (int)Mathf.Ceil(count / 60f);
-            text.text = "" + count2;
+            int minutesLeft = (int)Mathf.Ceil(count / 60f);
+            text.text = "" + minutesLeft;
             if (count <= 0)
             {//等待结束
                 wait = false;

@@ -161,8 +161,8 @@ public class SpeedInfo : MonoBehaviour
 		targetFillAmount = GetCloseFloat(percent, percentDarkUnit);
 	}
 
-	public float GetCloseFloat(float temp, float unit)
+	public float GetCloseFloat(float value, float unit)
 	{
-		return (float)(int)(temp * unit) / unit;
+		return (float)(int)(value * unit) / unit;
 	}
 }
