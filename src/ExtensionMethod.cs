@@ -119,13 +119,7 @@ public static class ExtensionMethod {
 		if (original == null) {
 			return null;
 		}
-		Object tempObj = null;
-
-		if (tempObj == null) {
-			tempObj = Object.Instantiate (original);
-		}
-
-		return tempObj;
+		return Object.Instantiate (original);
 	}
 
 	public static void SwapPosition(ref Transform a,ref Transform b,bool localPosition = true){

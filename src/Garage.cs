@@ -137,7 +137,7 @@ public class Garage : ZallalinComponent
         // shows.
         if (WidgetManager.Instance.nowStackSize == 0)
         {
-            GameObject g = GameObject.Instantiate(Resources.Load("Garege_Tip1")) as GameObject;
+            GameObject.Instantiate(Resources.Load("Garege_Tip1"));
             PlayerPrefs.SetInt("ShowGarageTip1", PlayerPrefs.GetInt("ShowGarageTip1", 0) + 1);
         }
     }

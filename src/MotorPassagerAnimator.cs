@@ -353,7 +353,7 @@ public class MotorPassagerAnimator : MonoBehaviour
 	public Vector3 GetGroundPosition(Vector3 sourcePosition, LayerMask targetLayerMask)
 	{
 		Vector3 result = sourcePosition;
-		RaycastHit hitInfo = default(RaycastHit);
+		RaycastHit hitInfo;
 		// Casts from 10 units above to 10 below. If nothing on the mask is hit within that 20-unit
 		// span, the input position is returned unchanged.
 		if (Physics.Linecast(sourcePosition + Vector3.up * 10f, sourcePosition - Vector3.up * 10f, out hitInfo, targetLayerMask))

@@ -44,8 +44,7 @@ public class RewardResponseNew : MonoBehaviour {
 		moneyBonus.text = "+" + realReward;
 		if (moneyTweens != null && moneyTweens.Length > 0) {
 			for (int i = 0; i < moneyTweens.Length; i++) {
-				var n = moneyTweens [i].tweenName;
-				UITween.ShowTween (n);
+				UITween.ShowTween (moneyTweens [i].tweenName);
 			}
 		} else {
 			Debug.Log ("moneyTweens________Null");

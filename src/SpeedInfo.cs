@@ -163,6 +163,6 @@ public class SpeedInfo : MonoBehaviour
 
 	public float GetCloseFloat(float value, float unit)
 	{
-		return (float)(int)(value * unit) / unit;
+		return (int)(value * unit) / unit;
 	}
 }
